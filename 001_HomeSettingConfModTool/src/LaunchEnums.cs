@@ -1,0 +1,28 @@
+namespace HomeSettingConfModTool {
+	/// <summary>
+	/// 起動動作
+	/// </summary>
+	public enum LaunchAction {
+		/// <summary>
+		/// These numeric values are what the XML stores for each action, so renumbering breaks
+		/// existing settings files.
+		/// </summary>
+		Nothing = 0,
+		FaceRecognitionApp = 1,
+		LaunchApp = 2,
+	}
+
+	/// <summary>
+	/// 起動分類
+	/// </summary>
+	public enum LaunchType {
+		/// <summary>
+		/// UnKnown is -1, so an unset LaunchType field, which defaults to 0, reads as Manual.
+		/// </summary>
+		UnKnown = -1,
+		Manual = 0,
+		Timer = 1,
+		WoV = 2,
+		Common = 3,
+	}
+}
