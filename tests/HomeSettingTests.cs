@@ -116,6 +116,14 @@ namespace Tests
         }
 
         [Fact]
+        public void H3_SaveToALockedFileFails()
+        {
+            PutStub(LaunchFile);
+            using (new FileStream(LaunchFile, FileMode.Open, FileAccess.Read, FileShare.None))
+                Assert.Throws<IOException>(() => launch.WriteConfig(new AutoLaunchAppConfigMgr.Config()));
+        }
+
+        [Fact]
         public void H4_DeletesOneUsersApps()
         {
             PutStub(LaunchFile);

@@ -4,8 +4,8 @@ using System.Xml.Serialization;
 
 namespace HomeSettingConfModTool {
 	/// <summary>
-	/// Every method here swallows all exceptions, so a failed read or write shows up only as null
-	/// or a missing file.
+	/// A failed read shows up only as null or a missing file; a failed write throws to the
+	/// caller.
 	/// </summary>
 	public class LaunchUtilityConfigUtil {
 		/// <summary>
@@ -28,6 +28,7 @@ namespace HomeSettingConfModTool {
 					}
 				}
 			} catch (Exception) {
+				throw;
 			}
 		}
 
@@ -60,12 +61,13 @@ namespace HomeSettingConfModTool {
 		/// <param name="contents"></param>
 		public static void WriteFileText(string path, string contents) {
 			try {
-				// Overwrites the file and does not create its folder, so writing fails silently if
-				// the directory is missing.
+				// Overwrites the file and does not create its folder, so writing throws if the
+				// directory is missing.
 				using (StreamWriter streamWriter = new StreamWriter(path)) {
 					streamWriter.Write(contents);
 				}
 			} catch (Exception) {
+				throw;
 			}
 		}
 	}
