@@ -21,8 +21,6 @@ namespace IbspPatch.ExternalApp
 
             try
             {
-                var proc = new Process();
-
                 var psi = new ProcessStartInfo
                 {
                     FileName = "PowerShell.exe",
@@ -33,12 +31,11 @@ namespace IbspPatch.ExternalApp
                     WindowStyle = ProcessWindowStyle.Hidden,
                 };
 
-                proc = Process.Start(psi);
+                var proc = Process.Start(psi);
                 proc.WaitForExit();
                 // Waits for exit before reading output; large output could fill the pipe and block
                 // the wait.
                 var output = proc.StandardOutput.ReadToEnd();
-                var exitCode = proc.ExitCode;
                 proc.Close();
 
                 // Trimmed to drop the blank lines and spaces that surround the formatted output.
