@@ -19,7 +19,7 @@ namespace HomeSettingConfModTool {
 		/// </summary>
 		private static AutoLaunchAppConfigMgr instance = null;
 
-		private AutoLaunchAppConfigMgr.Config confInfo;
+		private Config confInfo;
 
 		public static AutoLaunchAppConfigMgr Instance {
 			get {
@@ -133,7 +133,7 @@ namespace HomeSettingConfModTool {
 			}
 			// This always reloads from disk and overwrites conf, so the cached value set above
 			// never survives; a missing or unreadable file yields null.
-			conf = (AutoLaunchAppConfigMgr.Config)LaunchUtilityConfigUtil.LoadFromXml(confpath, typeof(AutoLaunchAppConfigMgr.Config));
+			conf = (Config)LaunchUtilityConfigUtil.LoadFromXml(confpath, typeof(Config));
 		}
 
 		/// <summary>
