@@ -4,8 +4,8 @@ namespace HomeSettingConfModTool {
 	/// </summary>
 	public enum LaunchAction {
 		/// <summary>
-		/// These numeric values are what the XML stores for each action, so renumbering breaks
-		/// existing settings files.
+		/// The XML stores each action by its member name, so renaming a member breaks existing
+		/// settings files.
 		/// </summary>
 		Nothing = 0,
 		FaceRecognitionApp = 1,
