@@ -9,8 +9,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs H1-H7 on the real Home folder; the tests of one class never run in parallel, and each
-    /// removes the files it put there.
+    /// HomeSettingConfModTool on the real Home folder; the tests of one class never run in
+    /// parallel, and each removes the files it put there.
     /// </summary>
     public class HomeSettingTests : IDisposable
     {
@@ -53,7 +53,7 @@ namespace Tests
         int Reset() => Run.Process("mono", Path.Combine(Run.Dir, "HomeSettingConfModTool.exe"), folder);
 
         [Fact]
-        public void H1_ResetEndsTheSettingsAppAndResetsBothFiles()
+        public void ResetEndsTheSettingsAppAndResetsBothFiles()
         {
             PutStub(LaunchFile);
             PutStub(TalkFile);
@@ -71,7 +71,7 @@ namespace Tests
         }
 
         [Fact]
-        public void H1_ResetWithoutSettingsFilesWritesNothing()
+        public void ResetWithoutSettingsFilesWritesNothing()
         {
             Assert.Equal(0, Reset());
             Assert.False(File.Exists(LaunchFile));
@@ -80,7 +80,7 @@ namespace Tests
         }
 
         [Fact]
-        public void H2_FaceRecognitionEntryCarriesThePerUserApps()
+        public void FaceRecognitionEntryCarriesThePerUserApps()
         {
             PutStub(LaunchFile);
             var timer = launch.GetLaunchAppInfo(LaunchType.Timer);
@@ -100,7 +100,7 @@ namespace Tests
         [Theory]
         [InlineData(LaunchAction.LaunchApp, "LaunchApp")]
         [InlineData(LaunchAction.FaceRecognitionApp, "FaceRecognition")]
-        public void H3_SaveWritesTheFirstManualEntrysAction(LaunchAction action, string text)
+        public void SaveWritesTheFirstManualEntrysAction(LaunchAction action, string text)
         {
             launch.WriteConfig(new AutoLaunchAppConfigMgr.Config
             {
@@ -116,7 +116,7 @@ namespace Tests
         }
 
         [Fact]
-        public void H3_SaveToALockedFileFails()
+        public void SaveToALockedFileFails()
         {
             PutStub(LaunchFile);
             using (new FileStream(LaunchFile, FileMode.Open, FileAccess.Read, FileShare.None))
@@ -124,7 +124,7 @@ namespace Tests
         }
 
         [Fact]
-        public void H4_DeletesOneUsersApps()
+        public void DeletesOneUsersApps()
         {
             PutStub(LaunchFile);
             launch.DelUserConfig("alice");
@@ -133,7 +133,7 @@ namespace Tests
         }
 
         [Fact]
-        public void H5_ReminderIsSavedEnabledByDefaultAndCanBeTurnedOff()
+        public void ReminderIsSavedEnabledByDefaultAndCanBeTurnedOff()
         {
             Assert.Null(voice.GetVoiceRecognitionInfo());
             Assert.True(voice.GetVoiceRecognitionInfo(true).InitialTalkEnable);
@@ -145,7 +145,7 @@ namespace Tests
         [Theory]
         [InlineData("True", true)]
         [InlineData("on", null)]
-        public void H6_ReadsTheVoiceEngineFlag(string text, bool? flag)
+        public void ReadsTheVoiceEngineFlag(string text, bool? flag)
         {
             Directory.CreateDirectory(CALTETIXConst.CALTETIX_DIR);
             File.WriteAllText(AIAgentFile, $"<Config><VoiceEnine><enable>{text}</enable></VoiceEnine></Config>");
@@ -153,7 +153,7 @@ namespace Tests
         }
 
         [Fact]
-        public void H7_GivesTheSettingsFilesLastWriteTimes()
+        public void GivesTheSettingsFilesLastWriteTimes()
         {
             var time = new DateTime(2024, 5, 1, 12, 0, 0);
             voice.WtireEnableConfig(true);

@@ -7,8 +7,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs I1-I8: IbspPatch.exe run with stubs/ first on PATH and a registry, apps and XDG folders
-    /// of each test's own.
+    /// IbspPatch.exe run with stubs/ first on PATH and a registry, apps and XDG folders of each
+    /// test's own.
     /// </summary>
     public class IbspPatchTests : IDisposable
     {
@@ -84,7 +84,7 @@ namespace Tests
         }
 
         [Fact]
-        public void I1_UnknownSwitchGives64AndTouchesNothing()
+        public void UnknownSwitchGives64AndTouchesNothing()
         {
             PutAll("4.1.0.0");
             Assert.Equal(64, Patch("-X"));
@@ -92,7 +92,7 @@ namespace Tests
         }
 
         [Fact]
-        public void I2_NoSignageAppOrAnOldOneTouchesNothing()
+        public void NoSignageAppOrAnOldOneTouchesNothing()
         {
             PutAll(null);
             Assert.Equal(0, Patch());
@@ -103,7 +103,7 @@ namespace Tests
         }
 
         [Fact]
-        public void I3_I7_RemovesPolicyPwaAndHomeUisAndInstallsInfoGadget()
+        public void RemovesPolicyPwaAndHomeUisAndInstallsInfoGadget()
         {
             PutAll("4.1.0.0");
             Assert.Equal(0, Patch());
@@ -114,7 +114,7 @@ namespace Tests
         }
 
         [Fact]
-        public void I7_InfoGadgetIsSkippedWithNigOrItsDataFolder()
+        public void InfoGadgetIsSkippedWithNigOrItsDataFolder()
         {
             PutAll("4.1.0.0");
             Assert.Equal(0, Patch("-NIG"));
@@ -129,7 +129,7 @@ namespace Tests
         }
 
         [Fact]
-        public void I8_AFailedStepSetsItsFlagAndTheOthersStillRun()
+        public void AFailedStepSetsItsFlagAndTheOthersStillRun()
         {
             PutAll("4.1.0.0", "exit 1");
             Assert.Equal(8, Patch());
